@@ -1131,9 +1131,9 @@ namespace GraEditor
 
         private string GetDirectoryNameFilePath(string path)
         {
-            // A separator is appended so a file name can be joined directly. For example,
-            // "C:\a\b.png" gives "C:\a\".
-            string ret = Path.GetDirectoryName(path) + "\\";
+            // The platform's separator is appended so a file name can be joined directly. For
+            // example, "Explain/b.png" gives "Explain/" under Mono, "C:\a\b.png" "C:\a\" on Windows.
+            string ret = Path.GetDirectoryName(path) + Path.DirectorySeparatorChar;
             return ret;
         }
 

@@ -271,6 +271,7 @@ namespace GraEditor.DrawTools
                 b.Dispose();
                 p.Dispose();
 
+                ClerSelectedRect();
                 Canvas.Instance.AddGra(eraseRect);
 
                 selectRectGra = null;

@@ -1,0 +1,20 @@
+namespace GraEditor.DrawTools
+{
+    public enum GraDrawType
+    {
+        Select,
+        Line,
+        Arrow,
+        Lines,
+        Freehand,
+        Erase,
+        FrameRect,
+        FillRect,
+        FrameEllipse,
+        FillEllipse,
+        Image,
+        Text,
+        MobileViews,
+        CutFrame
+    }
+}
