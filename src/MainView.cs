@@ -54,15 +54,18 @@ namespace GraEditor
         public void UpdateView()
         {
             Size size = ConvertCanvasToViewBitmapRect(new Rectangle(Point.Empty, Canvas.Instance.Size)).Size;
-            Bitmap bitmap = new Bitmap(Math.Max(size.Width, 1), Math.Max(size.Height, 1));
-            using (Graphics g = Graphics.FromImage(bitmap))
+            size = new Size(Math.Max(size.Width, 1), Math.Max(size.Height, 1));
+            if (viewBitmap == null || viewBitmap.Size != size)
+            {
+                if (viewBitmap != null)
+                    viewBitmap.Dispose();
+                viewBitmap = new Bitmap(size.Width, size.Height);
+            }
+            using (Graphics g = Graphics.FromImage(viewBitmap))
             {
                 g.Transform = viewMatrix;
                 Canvas.Instance.Draw(g);
             }
-            if (viewBitmap != null)
-                viewBitmap.Dispose();
-            viewBitmap = bitmap;
             AutoScrollMinSize = size;
             Invalidate();
         }
