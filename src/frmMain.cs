@@ -994,7 +994,7 @@ namespace GraEditor
             GraEditStackMgr.Instance.Clear();
             GraDrawTool drawTool = GraDrawToolMgr.Instance.ActiveDrawTool;
             if (drawTool != null)
-                drawTool.IsActive = false;
+                GraDrawToolMgr.Instance.SetActiveTool(drawTool.Type);
         }
 
         // new

@@ -67,11 +67,11 @@ namespace GraEditor.DrawTools
 
             //删除画出的矩形框，鼠标起始值之差小于5时不再继续
             Canvas.Instance.GraList.Remove( rectGra );
+            Canvas.Instance.Update();
             // Both sides under 5 counts as a click, so nothing is placed; a 3x40 drag still goes
             // on, since only one side is small.
             if ( ( rectGra.Rect.Width < 5 ) && ( rectGra.Rect.Height < 5 ) )
             {
-                Canvas.Instance.Update();
                 return;
             }
 

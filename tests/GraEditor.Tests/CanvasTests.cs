@@ -137,6 +137,7 @@ namespace GraEditor.Tests
                     Ui.Answer(f => Ui.ChooseFile(f, null));
                     Ui.Drag(fm.CanvasMainView, 100, 100, 200, 150);
                     Assert.Empty(Canvas.Instance.GraList);
+                    Assert.Equal(Argb(Color.White), Argb(MainView.ViewBitmap.GetPixel(150, 100)));
 
                     Ui.Answer(f => Ui.ChooseFile(f, pic));
                     Ui.Drag(fm.CanvasMainView, 100, 100, 200, 150);
@@ -253,6 +254,10 @@ namespace GraEditor.Tests
                     Assert.Empty(Canvas.Instance.GraList);
                     Assert.Equal(Argb(Color.Yellow), Argb(Ui.Pixel(30, 30)));
                     Assert.Equal("图形编辑器 -- NewImage.bmp", fm.Text);
+                    Ui.Drag(fm.CanvasMainView, 10, 10, 50, 50);
+                    Assert.IsType<FreehandLinesGra>(Last);
+                    Ui.Click(fm, "tlBtnFreehand");
+                    Assert.Null(GraDrawToolMgr.Instance.ActiveDrawTool);
                 });
             }
         }
@@ -271,6 +276,8 @@ namespace GraEditor.Tests
                     Ui.Click(fm, "tlBtnOpen");
                     Assert.Equal(new Size(120, 80), Canvas.Instance.Size);
                     Assert.Equal("图形编辑器 -- " + pic, fm.Text);
+                    Ui.Drag(fm.CanvasMainView, 10, 10, 50, 50);
+                    Assert.IsType<FreehandLinesGra>(Last);
 
                     Ui.Start100();
                     fm = (frmMain)Application.OpenForms.Cast<Form>().Last();
