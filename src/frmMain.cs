@@ -844,7 +844,12 @@ namespace GraEditor
             else if (button == tlBtnSelect)
                 tlBtnSelect_Click();
             else if (button == tlbtnprintpreview)
+            {
+                // Mono leaves its preview controller on the document; the next print needs its own.
+                System.Drawing.Printing.PrintController printController = printDocument1.PrintController;
                 printPreviewDialog1.ShowDialog();
+                printDocument1.PrintController = printController;
+            }
             else if (button == tlbtnprint)
                 this.menuPrint_Click(null, null);
             else if (button == tlbtnprintSet)

@@ -104,9 +104,18 @@ namespace GraEditor.Tests
         }
 
         [Fact]
-        public void PrintWritesAPdfPageHoldingTheShapes()
+        public void PrintAfterAPreviewWritesAPdfPageHoldingTheShapes()
         {
-            using (Bitmap page = PrintedPage(fm => { }))
+            Action<frmMain> preview = fm =>
+            {
+                Ui.Answer(f =>
+                {
+                    PreviewPage(f).Dispose();
+                    f.Close();
+                });
+                Ui.Click(fm, "tlbtnprintpreview");
+            };
+            using (Bitmap page = PrintedPage(preview))
             {
                 Assert.True(CountPixels(page, IsRed) > 20);
                 Assert.Equal(0, CountPixels(page, c => c.R > 200 && c.G > 200 && c.B < 60));
