@@ -35,6 +35,63 @@ namespace GraEditor.Tests
         }
 
         [Fact]
+        public void ColourChosenInTheDialogDrawsTheNextShapeAndShowsOnTheStrips()
+        {
+            Ui.Run(() =>
+            {
+                frmMain fm = Ui.Start100();
+                Action<Color, string> choose = (color, button) => Ui.Answer(f =>
+                {
+                    Control swatch = Ui.All<Control>(f).First(c => c.GetType().Name == "SmallColorControl" && Ui.Get<Color>(c, "internalcolor").ToArgb() == color.ToArgb());
+                    Ui.Call(swatch, "OnClick", EventArgs.Empty);
+                    Ui.Press(f, button);
+                });
+                choose(Color.Blue, "OK");
+                Ui.Click(fm, "tlBtnColor");
+                choose(Color.Navy, "Cancel");
+                Ui.Click(fm, "tlBtnColor");
+                Ui.Click(fm, "tlBtnFrameRect");
+                Ui.Drag(fm.CanvasMainView, 10, 10, 100, 100);
+
+                int blueArgb = Color.Blue.ToArgb();
+                Assert.Equal(blueArgb, Ui.Pixel(50, 10).ToArgb());
+                ImageList images = Ui.Get<ImageList>(fm, "GE_imageList");
+                foreach (string button in new[] { "tlBtnColor", "tlBtnText" })
+                    using (Bitmap icon = (Bitmap)images.Images[Ui.Get<ToolBarButton>(fm, button).ImageIndex])
+                        Assert.Equal(blueArgb, icon.GetPixel(12, 20).ToArgb());
+            });
+        }
+
+        [Fact]
+        public void FontChosenInTheDialogShowsInTheStatusBarAndWritesTheNextText()
+        {
+            Ui.Run(() =>
+            {
+                frmMain fm = Ui.Start100();
+                Action<string, string> choose = (size, button) => Ui.Answer(f =>
+                {
+                    FontDialog dlg = Ui.Get<FontDialog>(f, "owner");
+                    Ui.Get<ListBox>(dlg, "fontListBox").SelectedItem = "WenQuanYi Micro Hei";
+                    Ui.Get<TextBox>(dlg, "fontsizeTextBox").Text = size;
+                    Ui.Press(f, button);
+                });
+                choose("20", "OK");
+                Ui.Click(fm, "tlBtnFont");
+                choose("40", "Cancel");
+                Ui.Click(fm, "tlBtnFont");
+                Assert.Equal("WenQuanYi Micro Hei -- 20", Ui.Get<StatusBarPanel>(fm, "sbPanelFont").Text);
+
+                Ui.Click(fm, "tlBtnText");
+                Ui.Drag(fm.CanvasMainView, 50, 50, 250, 120);
+                fm.CanvasMainView.Controls.OfType<TextBox>().Single().Text = "说明";
+                Ui.Click(fm, "tlBtnLine");
+                Elements.TextGra text = (Elements.TextGra)Canvas.Instance.GraList[0];
+                Assert.Equal("WenQuanYi Micro Hei", text.FontData.Name);
+                Assert.Equal(20f, text.FontData.Size);
+            });
+        }
+
+        [Fact]
         public void ToolbarChoiceIsKeptAfterARestart()
         {
             string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GraEditor.cfg");

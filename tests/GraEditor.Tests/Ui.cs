@@ -109,8 +109,10 @@ namespace GraEditor.Tests
 
         public static frmMain Start(params string[] args)
         {
-            // The drawing settings are a singleton that outlives the window; a program starts red.
+            // The drawing settings are a singleton that outlives the window; a program starts red,
+            // in 宋体 30.
             DrawTools.DrawEnvMgr.Instance.Color = Color.Red;
+            DrawTools.DrawEnvMgr.Instance.Font = new Font("宋体", 30);
             frmMain fm = Program.CreateMainForm(args);
             fm.Show();
             return fm;
