@@ -196,7 +196,15 @@ namespace GraEditor
             dlg.RestoreDirectory = true;
             if (dlg.ShowDialog() != DialogResult.OK)
                 return false;
-            OpenFile(dlg.FileName, true);
+            try
+            {
+                OpenFile(dlg.FileName, true);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("载入图像出错 - " + ex.Message);
+                return false;
+            }
             return true;
         }
 

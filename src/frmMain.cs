@@ -720,13 +720,13 @@ namespace GraEditor
             // the width is automatic.
             float size = DrawEnvMgr.Instance.Font.Size / rate;
 
-            // At 100 or below, the font resets to 20 and the pen width to 1 whether or not the
-            // user picked a width.
-            if (size > 100)
+            // At 100 or below, the font resets to 20 and, unless the user picked a width, the pen
+            // width to 1.
+            if (size > 300)
             {
-                size = 100;
+                size = 300;
                 if (isAutoPenWidth)
-                    DrawEnvMgr.Instance.PenWidth = 6;
+                    DrawEnvMgr.Instance.PenWidth = 12;
             }
             else if (size > 200)
             {
@@ -734,16 +734,17 @@ namespace GraEditor
                 if (isAutoPenWidth)
                     DrawEnvMgr.Instance.PenWidth = 8;
             }
-            else if (size > 300)
+            else if (size > 100)
             {
-                size = 300;
+                size = 100;
                 if (isAutoPenWidth)
-                    DrawEnvMgr.Instance.PenWidth = 12;
+                    DrawEnvMgr.Instance.PenWidth = 6;
             }
             else
             {
                 size = 20;
-                DrawEnvMgr.Instance.PenWidth = 1;
+                if (isAutoPenWidth)
+                    DrawEnvMgr.Instance.PenWidth = 1;
             }
 
             DrawEnvMgr.Instance.Font = new Font(DrawEnvMgr.Instance.Font.FontFamily, size);
@@ -1286,11 +1287,11 @@ namespace GraEditor
             // 1.
             string ext = Path.GetExtension(fileName);
             if (ext == ".bmp")
-                return 1;
-            else if (ext == ".jpg")
                 return 2;
-            else if (ext == ".gif")
+            else if (ext == ".jpg")
                 return 3;
+            else if (ext == ".gif")
+                return 4;
             else
                 return 1;
         }
@@ -1405,6 +1406,8 @@ namespace GraEditor
                 }
 
                 g.Clip = rgn0;
+                rgn.Dispose();
+                rgn0.Dispose();
             }
             catch (Exception err)
             {

@@ -90,7 +90,7 @@ namespace GraEditor.DrawTools
             RectGra.Rect = CreateValidRect(ptStart, ptEnd);
 
             //高度和宽度的比例符合
-            if (Math.Abs(ptEnd.X) > Math.Abs(ptEnd.Y))
+            if (Math.Abs(ptEnd.X - ptStart.X) > Math.Abs(ptEnd.Y - ptStart.Y))
             {
                 // Height follows width. ZoomSize 4x3 with width 200 gives height 200 * 0.75 = 150.
                 // Convert.ToInt32 rounds halves to even.

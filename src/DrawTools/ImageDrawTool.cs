@@ -83,7 +83,15 @@ namespace GraEditor.DrawTools
             // Cancelling the dialog places nothing; the guide frame is already gone.
             if ( dlg.ShowDialog() == DialogResult.OK )
             {
-                Bitmap bitmap = new Bitmap( dlg.FileName );
+                Bitmap bitmap = null;
+                try
+                {
+                    bitmap = new Bitmap( dlg.FileName );
+                }
+                catch ( Exception ex )
+                {
+                    MessageBox.Show( "载入图像出错 - " + ex.Message );
+                }
                 if ( bitmap != null )
                 {
                     // The image is given the dragged frame's rectangle.

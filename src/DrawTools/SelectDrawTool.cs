@@ -227,7 +227,11 @@ namespace GraEditor.DrawTools
             //网格
             ptEnd = GetRoundPoint(ptEnd);
 
-            if (ptEnd == ptPre) return;
+            if (ptEnd == ptPre)
+            {
+                OnMouseUp(null);
+                return;
+            }
             ptPre = ptEnd;
 
             //按住Shift,为正方形
@@ -327,6 +331,8 @@ namespace GraEditor.DrawTools
             r1 = canvas.MainView.ConvertCanvasToViewBitmapRect(r1);
 
 
+            if (copyImage != null)
+                copyImage.Dispose();
             copyImage = new Bitmap(r.Width, r.Height);
             Graphics g = Graphics.FromImage(copyImage);
             try

@@ -163,6 +163,8 @@ namespace GraEditor.DrawTools
                 Canvas.Instance.AddGra( textGra );
                 rectGra = null;
             }
+            textBox.Font.Dispose();
+            textBox.Dispose();
             textBox = null;
             Canvas.Instance.Update();
         }

@@ -41,6 +41,10 @@ namespace GraEditor.Tests
                 Assert.Equal(Argb(Color.White), Argb(Ui.Pixel(150, 130)));
                 Assert.Equal(Argb(Color.Blue), Argb(Ui.Pixel(350, 350)));
                 Assert.Equal(Argb(Color.White), Argb(Ui.Pixel(302, 302)));
+
+                Ui.Click(fm, "tlBtnZoomIn");
+                Ui.Drag(fm.CanvasMainView, 10, 10, 60, 60);
+                Assert.Equal(4f, Last.PenExt.Pen.Width);
             });
         }
 
@@ -127,6 +131,8 @@ namespace GraEditor.Tests
             using (TempDir dir = new TempDir())
             {
                 string pic = dir.Picture("small.png", 10, 10, Color.Lime);
+                string bad = Path.Combine(dir.Path, "bad.png");
+                File.WriteAllText(bad, "no picture");
                 Ui.Run(() =>
                 {
                     frmMain fm = Ui.Start100();
@@ -138,6 +144,11 @@ namespace GraEditor.Tests
                     Ui.Drag(fm.CanvasMainView, 100, 100, 200, 150);
                     Assert.Empty(Canvas.Instance.GraList);
                     Assert.Equal(Argb(Color.White), Argb(MainView.ViewBitmap.GetPixel(150, 100)));
+
+                    Ui.Answer(f => Ui.ChooseFile(f, bad));
+                    Ui.Answer(f => f.DialogResult = DialogResult.OK);
+                    Ui.Drag(fm.CanvasMainView, 100, 100, 200, 150);
+                    Assert.Empty(Canvas.Instance.GraList);
 
                     Ui.Answer(f => Ui.ChooseFile(f, pic));
                     Ui.Drag(fm.CanvasMainView, 100, 100, 200, 150);
@@ -269,6 +280,8 @@ namespace GraEditor.Tests
             {
                 string pic = dir.Picture("open.png", 120, 80, Color.Blue);
                 string copy = Path.Combine(dir.Path, "copy.bmp");
+                string bad = Path.Combine(dir.Path, "bad.png");
+                File.WriteAllText(bad, "no picture");
                 Ui.Run(() =>
                 {
                     frmMain fm = Ui.Start100();
@@ -276,6 +289,10 @@ namespace GraEditor.Tests
                     Ui.Click(fm, "tlBtnOpen");
                     Assert.Equal(new Size(120, 80), Canvas.Instance.Size);
                     Assert.Equal("图形编辑器 -- " + pic, fm.Text);
+                    Ui.Answer(f => Ui.ChooseFile(f, bad));
+                    Ui.Answer(f => f.DialogResult = DialogResult.OK);
+                    Ui.Click(fm, "tlBtnOpen");
+                    Assert.Equal(new Size(120, 80), Canvas.Instance.Size);
                     Ui.Drag(fm.CanvasMainView, 10, 10, 50, 50);
                     Assert.IsType<FreehandLinesGra>(Last);
 
