@@ -26,7 +26,7 @@ namespace GraEditor
             set { drawToolbar = value; }
         }
 
-        public static void GetMusicConfigLines()
+        public static void LoadToolbarVisible()
         {
             string[] lines = File.Exists(configFilePath) ? File.ReadAllLines(configFilePath) : new string[0];
             mainToolbar.Visible = Array.IndexOf(lines, "MainToolbar=False") < 0;

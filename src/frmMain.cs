@@ -220,7 +220,7 @@ namespace GraEditor
             this.cutImageSizeMenuItem.Click += new EventHandler(cutImageSizeMenuItem_Click);
             this.cmsCanvasMenuItem.Items.Add(cutImageSizeMenuItem);
 
-            FGConfigFile.GetMusicConfigLines();
+            FGConfigFile.LoadToolbarVisible();
         }
 
         //裁剪比例列表
