@@ -1463,7 +1463,7 @@ namespace GraEditor
             else if (e.KeyCode == Keys.Escape)
             {
                 //取消所有的选择框
-                SelectDrawTool.Instance.ClerSelected();
+                SelectDrawTool.Instance.ClearSelected();
             }
 
             // The active tool always receives the key after the shortcuts above have been handled.

@@ -93,9 +93,9 @@ namespace GraEditor.DrawTools
             set { selectRectGra = value; }
         }
 
-        public void ClerSelected()
+        public void ClearSelected()
         {
-            ClerSelectedRect();
+            ClearSelectedRect();
             selectRectGra = null;
             OnStateChanged();
         }
@@ -104,7 +104,7 @@ namespace GraEditor.DrawTools
         /// Removes only the dashed frame from the canvas. selectRectGra itself is kept; callers
         /// clear it when the selection ends.
         /// </summary>
-        private void ClerSelectedRect()
+        private void ClearSelectedRect()
         {
             if (!isSelectRectVisible) return;
             Canvas.Instance.GraList.Remove(selectRectGra);
@@ -131,7 +131,7 @@ namespace GraEditor.DrawTools
             }
 
             //清除上一个选择矩形
-            ClerSelectedRect();
+            ClearSelectedRect();
 
             isDrawing = true;
 
@@ -187,7 +187,7 @@ namespace GraEditor.DrawTools
                 // discarded. StateChanged is raised only when a selection is kept.
                 if (r.Width < 5 || r.Height < 5)
                 {
-                    ClerSelectedRect();
+                    ClearSelectedRect();
                     selectRectGra = null;
                 }
                 else
@@ -207,7 +207,7 @@ namespace GraEditor.DrawTools
             ptPre = ptStart;
             ptStart = Canvas.Instance.MainView.ConvertViewToCanvasPt(ptStart);
             //清除上一个选择矩形
-            ClerSelectedRect();
+            ClearSelectedRect();
            
             isDrawing = true;
 
@@ -275,7 +275,7 @@ namespace GraEditor.DrawTools
                 b.Dispose();
                 p.Dispose();
 
-                ClerSelectedRect();
+                ClearSelectedRect();
                 Canvas.Instance.AddGra(eraseRect);
 
                 selectRectGra = null;
@@ -319,7 +319,7 @@ namespace GraEditor.DrawTools
             if (selectRectGra == null) return false;
 
             //清除选择矩形
-            ClerSelectedRect();
+            ClearSelectedRect();
 
             Canvas canvas = Canvas.Instance;
 
@@ -374,7 +374,7 @@ namespace GraEditor.DrawTools
 
         public void Paste()
         {
-            ClerSelectedRect();
+            ClearSelectedRect();
 
             if (copyImage == null) return;
 
@@ -399,7 +399,7 @@ namespace GraEditor.DrawTools
 
                 if (!this.IsActive && selectRectGra != null)
                 {
-                    ClerSelectedRect();
+                    ClearSelectedRect();
                 }
             }
             get { return base.IsActive;  }
