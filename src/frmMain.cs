@@ -512,9 +512,9 @@ namespace GraEditor
             arrowTool.TblBtn = tlBtnArrow;
             GraDrawToolMgr.Instance.AddDrawTool(arrowTool);
 
-            MobileViewsDrawTool MVewsTool = new MobileViewsDrawTool();
-            MVewsTool.TblBtn = this.tlbtnhand;
-            GraDrawToolMgr.Instance.AddDrawTool(MVewsTool);
+            MobileViewsDrawTool handTool = new MobileViewsDrawTool();
+            handTool.TblBtn = this.tlbtnhand;
+            GraDrawToolMgr.Instance.AddDrawTool(handTool);
 
             LinesDrawTool linesTool = new LinesDrawTool();
             linesTool.TblBtn = tlBtnLines;
@@ -802,11 +802,11 @@ namespace GraEditor
                 // Centres the view horizontally by giving it half the spare panel width as a left
                 // offset. For example, panel 834 and content 600 give a spare of 234, an offset of
                 // 117 and a view width of 717 reaching the right edge.
-                int btnX = panelView.Width - (panelView.Width - minSize.Width) / 2;
+                int viewWidth = panelView.Width - (panelView.Width - minSize.Width) / 2;
 
-                mainView.Location = new Point(panelView.Width - btnX, 0);
+                mainView.Location = new Point(panelView.Width - viewWidth, 0);
             
-                mainView.Size = new Size(btnX, panelView.Size.Height);
+                mainView.Size = new Size(viewWidth, panelView.Size.Height);
             }
         }
 
