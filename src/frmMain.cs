@@ -348,8 +348,7 @@ namespace GraEditor
             pt = GraDrawTool.GetRoundPoint(pt);
 
             // 在主视图显示鼠标位置
-            string str = string.Format("X= {0} Y= {1}", pt.X, pt.Y);
-            sbPanelMousePos.Text = str;
+            sbPanelMousePos.Text = string.Format("X= {0} Y= {1}", pt.X, pt.Y);
 
             if (isMptStart)
             {
@@ -366,8 +365,7 @@ namespace GraEditor
             // Element 0 is the horizontal scale of the view matrix. "p0" shows it as a whole
             // percent, so 1.3 shows as 130 percent.
             float rate = mainView.ViewMatrix.Elements[0];
-            string str = rate.ToString("p0");
-            sbPanelViewScale.Text = str;
+            sbPanelViewScale.Text = rate.ToString("p0");
         }
 
         private void canvas_Modified(object sender, EventArgs e)
@@ -431,7 +429,7 @@ namespace GraEditor
             MenuItem item = sender as MenuItem;
 
             // The preview line is Index+1 px thick and inset 6 px at each end.
-            using (Pen pen = new Pen(Color.Black, (float)(item.Index + 1)))
+            using (Pen pen = new Pen(Color.Black, item.Index + 1))
             {
                 e.Graphics.DrawLine(pen, ptStart, ptEnd);
             }
@@ -954,8 +952,7 @@ namespace GraEditor
         private void UpdateFontPanel()
         {
             Font font = DrawEnvMgr.Instance.Font;
-            string str = string.Format("{0} -- {1}", font.Name, font.Size);
-            sbPanelFont.Text = str;
+            sbPanelFont.Text = string.Format("{0} -- {1}", font.Name, font.Size);
         }
 
         // undo
@@ -1139,8 +1136,7 @@ namespace GraEditor
         {
             // The platform's separator is appended so a file name can be joined directly. For
             // example, "Explain/b.png" gives "Explain/" under Mono, "C:\a\b.png" "C:\a\" on Windows.
-            string ret = Path.GetDirectoryName(path) + Path.DirectorySeparatorChar;
-            return ret;
+            return Path.GetDirectoryName(path) + Path.DirectorySeparatorChar;
         }
 
         /// <summary>
@@ -1382,8 +1378,7 @@ namespace GraEditor
                 // the previous clip is restored after drawing.
                 g.Clip = rgn;
 
-                ArrayList gras = Canvas.Instance.GraList;
-                foreach (GraEditor.Elements.GraElement gra in gras)
+                foreach (GraEditor.Elements.GraElement gra in Canvas.Instance.GraList)
                 {
                     if (gra is GraEditor.Elements.EraseLinesGra)
                     {
@@ -1421,8 +1416,7 @@ namespace GraEditor
         {
             // Key-down on the view is routed into the same handler as the form's KeyUp, so
             // shortcuts work while the view has focus.
-            KeyEventArgs args = new KeyEventArgs(e.KeyData);
-            frmMain_KeyUp(null, args);
+            frmMain_KeyUp(null, new KeyEventArgs(e.KeyData));
         }
 
         private void frmMain_KeyUp(object sender, KeyEventArgs e)

@@ -94,14 +94,14 @@ namespace GraEditor.DrawTools
             {
                 // Height follows width. ZoomSize 4x3 with width 200 gives height 200 * 0.75 = 150.
                 // Convert.ToInt32 rounds halves to even.
-                float zoomRateH = (float)zoomSize.Height / (float)zoomSize.Width;
+                float zoomRateH = (float)zoomSize.Height / zoomSize.Width;
                 int newSize = Convert.ToInt32(RectGra.Rect.Width * zoomRateH);
                 RectGra.Rect = new Rectangle(RectGra.Rect.X, RectGra.Rect.Y, RectGra.Rect.Width, newSize);
             }
             else
             {
                 // Width follows height. ZoomSize 4x3 with height 90 gives width 90 * 4/3 = 120.
-                float zoomRateW = (float)zoomSize.Width / (float)zoomSize.Height;
+                float zoomRateW = (float)zoomSize.Width / zoomSize.Height;
                 int newSize = Convert.ToInt32(RectGra.Rect.Height * zoomRateW);
                 RectGra.Rect = new Rectangle(RectGra.Rect.X, RectGra.Rect.Y, newSize, RectGra.Rect.Height);
             }

@@ -112,8 +112,7 @@ namespace GraEditor.DrawTools
 
         public Cursor CreateCursor(byte[] resoures)
         {
-            Stream s = new MemoryStream(resoures);
-            return new Cursor(s);
+            return new Cursor(new MemoryStream(resoures));
         }
 
         /// <summary>

@@ -321,14 +321,12 @@ namespace GraEditor.DrawTools
             //清除选择矩形
             ClearSelectedRect();
 
-            Canvas canvas = Canvas.Instance;
-
             //相对坐标
             Rectangle r = new Rectangle(new Point(0, 0), selectRectGra.Rect.Size);
 
             //绝对坐标
             Rectangle r1 = selectRectGra.Rect;
-            r1 = canvas.MainView.ConvertCanvasToViewBitmapRect(r1);
+            r1 = Canvas.Instance.MainView.ConvertCanvasToViewBitmapRect(r1);
 
 
             if (copyImage != null)
@@ -384,9 +382,7 @@ namespace GraEditor.DrawTools
 
             // Each pasted element gets its own copy, so a later Copy or Cut that replaces
             // copyImage does not affect it.
-            Image temp = copyImage.Clone() as Image;
-
-            ImageGra imageGra = new ImageGra(temp, new Rectangle(pt, new Size(copyImage.Width, copyImage.Height)));
+            ImageGra imageGra = new ImageGra(copyImage.Clone() as Image, new Rectangle(pt, new Size(copyImage.Width, copyImage.Height)));
             Canvas.Instance.AddGra(imageGra);
         }
 

@@ -64,14 +64,12 @@ namespace GraEditor.Elements
         {
             if ((drawMode & GraDrawMode.Fill) == GraDrawMode.Fill)
             {
-                Brush b = BrushExt.Brush;
-                g.FillPath(b, path);
+                g.FillPath(BrushExt.Brush, path);
             }
 
             if ((drawMode & GraDrawMode.Frame) == GraDrawMode.Frame)
             {
-                Pen p = PenExt.Pen;
-                g.DrawPath(p, path);
+                g.DrawPath(PenExt.Pen, path);
             }
         }
     }
